@@ -12,8 +12,6 @@ using IWshRuntimeLibrary;
 using File = System.IO.File;
 using System.Reflection;
 using System.Threading;
-using Test;
-using TelleDor.SecuritySocket;
 using WebSocketSharp.Server;
 using System.Net;
 using System.Web;

@@ -254,7 +254,7 @@ namespace TelvaTo
                                 iErrNo = 10;
                                 appSetting.save(Aria2Status._AppSetting);
                                 HLWin32.runCommand(ProcessWindowStyle.Hidden, Aria2Status._suExe,
-                                    param, out objProcess, false);
+                                    param, ref objProcess, false);
 
                                 iErrNo = 11;
                                 // Close only releases this handle; the updater keeps running while

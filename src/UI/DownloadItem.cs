@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using S3Files;
+using static TelvaTo.S3Files;
 
 
 namespace TelvaTo.UI

@@ -1,5 +1,4 @@
 using System;
-using Ini;
 using System.Windows.Forms;
 namespace TelvaTo.lib
 {
