@@ -14,6 +14,7 @@ namespace TelvaTo.UI
         public enum LoginType
         {
             LT_None = 0,
+            LT_Invaid = LT_None,
             LT_FB,
             LT_Google,
             LT_EMail
