@@ -9,8 +9,8 @@
 #   - bin/telledor.mdb (Debian's aria2c, the engine) and bin/telledor.txt (the CA, dl.data's
 #     ca-certificate, so aria2 trusts the https urls)
 #   - Xvfb on :99 when DISPLAY is unset
-#   - exports DISPLAY, MONO_IOMAP=all, LANG (C.UTF-8 when unset), STUB_RUN, and PATH with
-#     stubs/programs/bin (the xdg-open and taskkill stand-ins) first
+#   - exports DISPLAY, MONO_IOMAP=all, FONTCONFIG_FILE (stubs/fonts.conf), LANG (C.UTF-8 when
+#     unset), STUB_RUN, and PATH with stubs/programs/bin (the xdg-open and taskkill stand-ins) first
 # `bash stubs/setup.sh packages` only installs the missing packages (start.sh, before building).
 # `bash stubs/setup.sh stop` ends the server and the Xvfb that it started; after sourcing,
 # stub_install_book / stub_remove_book add or take away an installed book (job 15).
@@ -35,6 +35,10 @@ stub_packages() {
     done
     [ -e /usr/lib/libgdiplus.so ] || [ -e /usr/lib/libgdiplus.so.0 ] || \
         ls /usr/lib/*/libgdiplus.so* >/dev/null 2>&1 || need="$need libgdiplus"
+    # Fonts: Nimbus Sans measures as the forms were laid out on Windows (6x12 at 8.25pt), and a
+    # font with Chinese glyphs.
+    [ -e /usr/share/fonts/opentype/urw-base35/NimbusSans-Regular.otf ] || need="$need fonts-urw-base35"
+    [ -e /usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf ] || need="$need fonts-droid-fallback"
     [ -z "$need" ] && return 0
     need="$(echo $need | tr ' ' '\n' | sort -u | tr '\n' ' ')"
     stub_say "installing:$need"
@@ -173,6 +177,7 @@ stub_setup() {
     stub_display || return 1
     export STUB_RUN
     export MONO_IOMAP=all
+    export FONTCONFIG_FILE="$STUB_REPO/stubs/fonts.conf"
     [ -n "${LANG:-}" ] || export LANG=C.UTF-8
     case ":$PATH:" in
         *":$STUB_REPO/stubs/programs/bin:"*) ;;
