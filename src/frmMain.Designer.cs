@@ -2259,6 +2259,23 @@ namespace TelvaTo
 
             //FB/Google 登入視窗
             _frmLogin = UI.frmLogin.getInstance(this);
+
+            //公告視窗：以 Hide() 結束 ShowDialog 時給 Cancel
+            _newsDlg.VisibleChanged += new EventHandler(this.newsDlg_VisibleChanged);
+        }
+
+        /// <summary>
+        /// The news box ends its ShowDialog with Hide() alone. .NET then returns Cancel; Mono's
+        /// ShowDialog disables every other open form and enables them again only when the dialog
+        /// closes with a DialogResult, so without one the main form stays disabled. The box gets
+        /// the Cancel here as it hides.
+        /// </summary>
+        private void newsDlg_VisibleChanged(object sender, EventArgs e)
+        {
+            if (!_newsDlg.Visible && _newsDlg.Modal)
+            {
+                _newsDlg.DialogResult = DialogResult.Cancel;
+            }
         }
         #endregion
     }
