@@ -657,7 +657,7 @@ namespace TelvaTo
                 else
                 {
                     searchParten = txtbSearch.Text;
-                    if (string.IsNullOrEmpty(searchParten))
+                    if (string.IsNullOrEmpty(searchParten) || searchParten == _defaultSearch)
                     {
                         tvFiles.BringToFront();
                     }
@@ -666,7 +666,7 @@ namespace TelvaTo
                         runSearch(searchParten);
                     }
                 }
-                lblSearchCancel.Visible = !string.IsNullOrEmpty(txtbSearch.Text);
+                lblSearchCancel.Visible = !string.IsNullOrEmpty(txtbSearch.Text) && txtbSearch.Text != _defaultSearch;
             }
             catch (Exception x)
             {
