@@ -75,7 +75,7 @@ namespace TelvaTo
                            string.Empty);
             // The browser passes the whole edisc link as %1, so it arrives as the argument after
             // /dl; quoting keeps a link with spaces in one argument.
-            string val = string.Format("{0} /dl \"%1\"", AppPath);
+            string val = string.Format("\"{0}\" /dl \"%1\"", AppPath);
             // Rewriting when the stored command differs repoints the protocol at whichever copy
             // ran last, for example after an update installed to a new folder.
             if (regValue != val || string.IsNullOrEmpty(regValue))
