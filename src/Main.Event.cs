@@ -172,6 +172,7 @@ namespace TelvaTo
                         index = 34;
                         Aria2Status._AppSetting.AutoLogin = (type == UI.frmLogin.LoginType.LT_EMail && ckbAutoLogin.Checked && HLWin32.IsV1UI);
                         index = 35;
+                        Aria2Status._AppSetting.UserID = (type == UI.frmLogin.LoginType.LT_EMail) ? txtbUID.Text : Aria2Status._AppSetting.TempUserID;
                         Aria2Status._AppSetting.FirstLogin = !ckbAutoLogin.Checked;
                         index = 36;
                         lib.appSetting.save(Aria2Status._AppSetting);
