@@ -269,10 +269,12 @@ namespace TelvaTo
             else if (qLst == QueryDownloadList.QueryWaiting)
             {
                 jRPC["method"] = "aria2.tellWaiting";
+                jRPC["params"] = new Newtonsoft.Json.Linq.JArray(0, 1000);
             }
             else if (qLst == QueryDownloadList.QueryStopped)
             {
                 jRPC["method"] = "aria2.tellStopped";
+                jRPC["params"] = new Newtonsoft.Json.Linq.JArray(0, 1000);
             }
             else if (qLst == QueryDownloadList.QueryAllState)
             {
@@ -745,7 +747,11 @@ namespace TelvaTo
 
             if (string.IsNullOrEmpty(sLoginURL))
             {
-                lblLoginMsg.Text = "不支援的登入方式!";
+                // 空白欄位與取消登入已各有訊息
+                if (theLT != UI.frmLogin.LoginType.LT_EMail && theLT != UI.frmLogin.LoginType.LT_FB && theLT != UI.frmLogin.LoginType.LT_Google)
+                {
+                    lblLoginMsg.Text = "不支援的登入方式!";
+                }
                 pnlLoginMsg.Show();
             }
             else
