@@ -154,16 +154,17 @@ namespace TelvaTo.UI
             }
 
             /// <summary>
-            /// Position 1 has nothing before it.
+            /// Only a valid item before (or after) the current position counts, as Prev and Next
+            /// skip expired items.
             /// </summary>
             public bool canGoPrev()
             {
-                return itemIdx > 1;
+                return NewsList.Exists(i => i.index < itemIdx && i.isValidNews());
             }
 
             public bool CanGoNext()
             {
-                return itemIdx < ItemCount();
+                return NewsList.Exists(i => i.index > itemIdx && i.isValidNews());
             }
 
             public void first()
