@@ -12,6 +12,7 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyCulture("")]
 
 [assembly: ComVisible(false)]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("edisc2.Tests")]
 
 // Program 以第一個 GuidAttribute 作為單次執行的 Mutex 名稱
 [assembly: Guid("5b0c2f4e-8d3a-4f61-9c27-1e6a4b7d9f03")]
