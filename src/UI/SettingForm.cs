@@ -159,7 +159,7 @@ namespace TelvaTo.UI
             // Any FileAllocation other than "none" counts as pre-allocation, while saveSetting
             // only ever writes "prealloc" or "none".
             ckbPreAllocate.Checked = (config.FileAllocation != "none");
-            tbDLSpeed.Text = config.MaxOverAllDownloadLimit;
+            tbDLSpeed.Text = config.MaxOverAllDownloadLimit.TrimEnd('k');
             raoBtnUnlimitedSpeed.Checked = (config.MaxOverAllDownloadLimit == "0");
             tbConcurentDLCount.Text = string.Format("{0}", config.MaxConcurrentDownloads);
             if (config.MaxOverAllDownloadLimit == "0")
@@ -212,7 +212,8 @@ namespace TelvaTo.UI
             AriaConfig config = AriaConfig.getInstance(string.Empty);
             if (raoBtnLimitedSpeed.Checked)
             {
-                // Only the digits typed in the box get a "k" suffix, so "128" is stored as "128k";
+                // The box holds the number alone (loadUI drops the stored "k"), so "128" is stored
+                // as "128k" at every save;
                 // unlimited is always stored as "0", which loadUI reads back as the unlimited
                 // choice.
                 config.MaxOverAllDownloadLimit = string.Format("{0}k", tbDLSpeed.Text); 

@@ -342,6 +342,18 @@ namespace Edisc2.Tests
             Click("settingToolStripMenuItem");
             foreach (string line in new[] { "max-concurrent-downloads=3", "max-overall-download-limit=128k", "file-allocation=prealloc", "dir=" + folder })
                 Assert.Contains(line, Lines("dl.data"));
+            // Opened again, the box shows the number alone, and a save without a change keeps it.
+            string shown = null;
+            OnDialog = f =>
+            {
+                if (!(f is SettingForm)) return false;
+                shown = Find(f, "tbDLSpeed").Text;
+                Click(Find(f, "btnSettingSave"));
+                return true;
+            };
+            Click("settingToolStripMenuItem");
+            Assert.Equal("128", shown);
+            Assert.Contains("max-overall-download-limit=128k", Lines("dl.data"));
             Do(() => Assert.True(NotifyMsgBox.Instance.Visible));
             Do(() => Click(Find(NotifyMsgBox.Instance, "btnAppRestartRequiredOK")));
             throw new Exception("the restart did not end the program");
