@@ -8,11 +8,11 @@
 #   - the stub server (stubs/server/server.py) on 127.0.0.1, HTTP 80 and HTTPS 443
 #   - bin/telledor.mdb (Debian's aria2c, the engine) and bin/telledor.txt (the CA, dl.data's
 #     ca-certificate, so aria2 trusts the https urls)
-#   - Xvfb on :99 when DISPLAY is unset
+#   - Xvfb on :99 when DISPLAY is unset, with trayer (a system tray, bottom right) on it
 #   - exports DISPLAY, MONO_IOMAP=all, FONTCONFIG_FILE (stubs/fonts.conf), LANG (C.UTF-8 when
 #     unset), STUB_RUN, and PATH with stubs/programs/bin (the xdg-open and taskkill stand-ins) first
 # `bash stubs/setup.sh packages` only installs the missing packages (start.sh, before building).
-# `bash stubs/setup.sh stop` ends the server and the Xvfb that it started; after sourcing,
+# `bash stubs/setup.sh stop` ends the server, Xvfb and trayer that it started; after sourcing,
 # stub_install_book / stub_remove_book add or take away an installed book (job 15).
 
 STUB_REPO="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
@@ -29,8 +29,8 @@ stub_say() {
 # Installs the Debian packages whose programs are missing.
 stub_packages() {
     local need="" pair
-    for pair in mono:mono-devel mcs:mono-devel cert-sync:mono-devel Xvfb:xvfb aria2c:aria2 \
-                openssl:openssl update-ca-certificates:ca-certificates python3:python3; do
+    for pair in mono:mono-devel mcs:mono-devel cert-sync:mono-devel Xvfb:xvfb trayer:trayer \
+                aria2c:aria2 openssl:openssl update-ca-certificates:ca-certificates python3:python3; do
         command -v "${pair%%:*}" >/dev/null 2>&1 || need="$need ${pair#*:}"
     done
     [ -e /usr/lib/libgdiplus.so ] || [ -e /usr/lib/libgdiplus.so.0 ] || \
@@ -159,7 +159,14 @@ stub_display() {
     setsid Xvfb :99 -screen 0 1280x1024x24 -nolisten tcp >> "$STUB_RUN/xvfb.log" 2>&1 < /dev/null &
     echo $! > "$STUB_RUN/xvfb.pid"
     for i in $(seq 1 50); do
-        [ -S /tmp/.X11-unix/X99 ] && { export DISPLAY=:99; return 0; }
+        if [ -S /tmp/.X11-unix/X99 ]; then
+            export DISPLAY=:99
+            # The system tray that the program's NotifyIcon shows in.
+            setsid trayer --edge bottom --align right --widthtype request --height 24 \
+                >> "$STUB_RUN/trayer.log" 2>&1 < /dev/null &
+            echo $! > "$STUB_RUN/trayer.pid"
+            return 0
+        fi
         sleep 0.1
     done
     stub_say "Xvfb did not start (see $STUB_RUN/xvfb.log)"
@@ -212,10 +219,10 @@ stub_remove_book() {
     return 0
 }
 
-# Ends the server and Xvfb that stub_setup started (by their recorded ids).
+# Ends the server, trayer and Xvfb that stub_setup started (by their recorded ids).
 stub_stop() {
     local name pid
-    for name in server xvfb; do
+    for name in server trayer xvfb; do
         pid="$(cat "$STUB_RUN/$name.pid" 2>/dev/null)"
         if [ -n "$pid" ] && kill -0 "$pid" 2>/dev/null; then
             kill "$pid" && stub_say "stopped $name ($pid)"

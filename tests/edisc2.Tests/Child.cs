@@ -231,12 +231,16 @@ namespace Edisc2.Tests
             throw new MissingMethodException(o.GetType().Name, name);
         }
 
-        /// <summary>Stops the engine that the form started and ends the child.</summary>
+        /// <summary>
+        /// Stops the engine that the form started, takes the icon out of the tray (left in it,
+        /// Mono's exit waits some 40 s on it) and ends the child.
+        /// </summary>
         public static void Finish()
         {
             try
             {
                 if (Main != null && Get("_aria2Process") is Process p && !p.HasExited) p.Kill();
+                if (Main != null && !Main.IsDisposed) Do(() => C<NotifyIcon>("notifyIcon").Visible = false);
             }
             catch (Exception) { }
             Console.Out.Flush();
