@@ -5,6 +5,11 @@
 // One source, built three times beside edisc2.exe by src/edisc2.csproj (target
 // StandInPrograms, Mono's mcs); each copy knows which one it is by its file name.
 // Each reports its arguments on stderr and appends them to <name>.log beside itself.
+// su.exe then waits until the program that started it has ended and starts the program again
+// (mono <exe>, from its folder, in the same environment): for the settings' restart
+// 3 <class> null "<exe>" the exe given, for the update 2 NULL "<new>.su" "<old>" the edisc2.exe
+// beside su.exe (the downloaded .su is no real program and is not installed). With
+// SU_NO_RESTART set (the tests' harness) it starts nothing.
 // HLOpenID.exe HLOidCmd "<path of edisc2.exe>" also signs in a stand-in teacher at the api host
 // (the stub server; HLOPENID_USER / HLOPENID_PASSWORD choose another stub account) and starts
 // that program with /token <user> <role> <token>, the role being the account's kind.
@@ -15,6 +20,7 @@ using System.Net;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 namespace StandIns
 {
@@ -45,7 +51,90 @@ namespace StandIns
             {
                 return openIdLogin(args);
             }
+            if (_name.Equals("su.exe", StringComparison.OrdinalIgnoreCase))
+            {
+                return restart(args, Path.GetDirectoryName(exe));
+            }
             return 0;
+        }
+
+        /// <summary>
+        /// su.exe: waits until the program that started it has ended (so its engine's port is
+        /// free), then starts the program again.
+        /// </summary>
+        private static int restart(string[] args, string folder)
+        {
+            string program;
+            if (args.Length >= 3 && args[0] == "3")
+            {
+                program = args[args.Length - 1];
+            }
+            else if (args.Length >= 4 && args[0] == "2")
+            {
+                report(string.Format("{0} is no real program: not installed", args[args.Length - 2]));
+                program = Path.Combine(folder, "edisc2.exe");
+            }
+            else
+            {
+                report("expected: 3 <class> null \"<exe>\" or 2 NULL \"<new>.su\" \"<old>\"");
+                return 2;
+            }
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("SU_NO_RESTART")))
+            {
+                report("SU_NO_RESTART is set: the program is not started again");
+                return 0;
+            }
+
+            // The parent, while it still runs the program (it may have ended before this
+            // started, and then this has another parent).
+            string parent = statField(File.ReadAllText("/proc/self/stat"), 1);
+            string command;
+            try
+            {
+                command = File.ReadAllText("/proc/" + parent + "/cmdline");
+            }
+            catch (IOException)
+            {
+                command = string.Empty;
+            }
+            if (command.Contains(Path.GetFileName(program)))
+            {
+                report(string.Format("waiting for the program ({0}) to end", parent));
+                while (running(parent))
+                {
+                    Thread.Sleep(200);
+                }
+            }
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + program + "\"");
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = Path.GetDirectoryName(Path.GetFullPath(program));
+            Process.Start(psi);
+            report(string.Format("started the program again: mono \"{0}\"", program));
+            return 0;
+        }
+
+        /// <summary>True while the process runs (not ended, not left as a zombie).</summary>
+        private static bool running(string pid)
+        {
+            try
+            {
+                string state = statField(File.ReadAllText("/proc/" + pid + "/stat"), 0);
+                return state != "Z" && state != "X";
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A field of /proc/&lt;pid&gt;/stat after the name in brackets (which may hold spaces):
+        /// 0 is the state, 1 the parent's id.
+        /// </summary>
+        private static string statField(string stat, int index)
+        {
+            return stat.Substring(stat.LastIndexOf(')') + 2).Split(' ')[index];
         }
 
         private static void report(string text)

@@ -55,6 +55,8 @@ namespace Edisc2.Tests
                 UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = dir,
             };
             psi.EnvironmentVariables["HOME"] = Path.Combine(dir, "home");
+            // su.exe only reports: it starts no program again beside the tests.
+            psi.EnvironmentVariables["SU_NO_RESTART"] = "1";
             psi.EnvironmentVariables.Remove("XDG_DATA_HOME");
             psi.EnvironmentVariables.Remove("XDG_CONFIG_HOME");
             var output = new StringBuilder();

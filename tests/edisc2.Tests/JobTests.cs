@@ -320,7 +320,7 @@ namespace Edisc2.Tests
             InRun(dir =>
             {
                 Child.Run(dir, true, SavesSettings);
-                Assert.EndsWith("[3] [null] [" + Path.Combine(dir, "edisc2.Tests.exe") + "]", File.ReadAllLines(Path.Combine(dir, "su.log")).Last());
+                Assert.Contains(File.ReadAllLines(Path.Combine(dir, "su.log")), l => l.EndsWith("[3] [null] [" + Path.Combine(dir, "edisc2.Tests.exe") + "]"));
             });
         }
 
@@ -434,7 +434,7 @@ namespace Edisc2.Tests
                 Child.Run(dir, DownloadsUpdate);
                 Child.Run(dir, RunsUpdate);
                 string dl = Path.Combine(dir, "Downloads");
-                Assert.EndsWith("[2] [NULL] [" + Path.Combine(dl, "edisc2.exe.su") + "] [" + Path.Combine(dl, "edisc2.exe") + "]", File.ReadAllLines(Path.Combine(dir, "su.log")).Last());
+                Assert.Contains(File.ReadAllLines(Path.Combine(dir, "su.log")), l => l.EndsWith("[2] [NULL] [" + Path.Combine(dl, "edisc2.exe.su") + "] [" + Path.Combine(dl, "edisc2.exe") + "]"));
             });
         }
 
