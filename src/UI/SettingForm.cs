@@ -212,11 +212,11 @@ namespace TelvaTo.UI
             AriaConfig config = AriaConfig.getInstance(string.Empty);
             if (raoBtnLimitedSpeed.Checked)
             {
-                // The box holds the number alone (loadUI drops the stored "k"), so "128" is stored
-                // as "128k" at every save;
+                // The box holds the number alone (loadUI drops the stored "k"), and a typed k or K
+                // is dropped too, so "128" and "128K" are both stored as "128k" at every save;
                 // unlimited is always stored as "0", which loadUI reads back as the unlimited
                 // choice.
-                config.MaxOverAllDownloadLimit = string.Format("{0}k", tbDLSpeed.Text); 
+                config.MaxOverAllDownloadLimit = string.Format("{0}k", tbDLSpeed.Text.TrimEnd('k', 'K')); 
             }
             else
             {
@@ -231,7 +231,10 @@ namespace TelvaTo.UI
             {
                 config.FileAllocation = "none";
             }
-            config.MaxConcurrentDownloads = int.Parse(tbConcurentDLCount.Text);
+            // An empty or non-numeric count keeps the current one.
+            int count;
+            if (int.TryParse(tbConcurentDLCount.Text, out count))
+                config.MaxConcurrentDownloads = count;
             config.Dir = tbDLFolder.Text;
 
             config.save(settingFile);

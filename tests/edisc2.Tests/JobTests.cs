@@ -354,6 +354,18 @@ namespace Edisc2.Tests
             Click("settingToolStripMenuItem");
             Assert.Equal("128", shown);
             Assert.Contains("max-overall-download-limit=128k", Lines("dl.data"));
+            // A typed K is the same unit, and an emptied count keeps the saved one.
+            OnDialog = f =>
+            {
+                if (!(f is SettingForm)) return false;
+                Find(f, "tbDLSpeed").Text = "64K";
+                Find(f, "tbConcurentDLCount").Text = "";
+                Click(Find(f, "btnSettingSave"));
+                return true;
+            };
+            Click("settingToolStripMenuItem");
+            Assert.Contains("max-overall-download-limit=64k", Lines("dl.data"));
+            Assert.Contains("max-concurrent-downloads=3", Lines("dl.data"));
             Do(() => Assert.True(NotifyMsgBox.Instance.Visible));
             Do(() => Click(Find(NotifyMsgBox.Instance, "btnAppRestartRequiredOK")));
             throw new Exception("the restart did not end the program");
