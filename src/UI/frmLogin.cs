@@ -114,7 +114,7 @@ namespace TelvaTo.UI
                 {
                     wc.Encoding = System.Text.Encoding.UTF8;
                     wc.Proxy = null;  //帶著Proxy會需要認證，所以斷絕念頭   
-                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
+                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     string appInfoStr = wc.DownloadString(string.Format("https://graph.facebook.com/app?access_token={0}", access_token));
                     JObject app = JObject.Parse(appInfoStr);
                     if ((string)app["id"] == _fbCID)
@@ -132,7 +132,7 @@ namespace TelvaTo.UI
                     client.Encoding = System.Text.Encoding.UTF8;
                     client.Proxy = null;//帶著Proxy會需要認證，所以斷絕念頭
                     client.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
-                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
+                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     userInfoStr = client.UploadString(string.Format("https://www.googleapis.com/oauth2/v3/tokeninfo?access_token={0}", access_token), string.Empty);
                     googleverify verify = JsonConvert.DeserializeObject<googleverify>(userInfoStr);
                     if (verify.aud == _googleCID)
@@ -162,8 +162,16 @@ namespace TelvaTo.UI
                     {
                         access_token = query.Get(i).ToString();
                         //取得usder id
-                        _user_id = getUserId(_theType, access_token);
-                        this.DialogResult = DialogResult.Yes;
+                        try
+                        {
+                            _user_id = getUserId(_theType, access_token);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
+                        // A token that could not be verified, or is not this app's, is no login.
+                        this.DialogResult = string.IsNullOrEmpty(_user_id) ? DialogResult.No : DialogResult.Yes;
                         TopMost = false;
                         this.Hide();
                         wb.Document.ExecCommand("ClearAuthenticationCache", false, null);
