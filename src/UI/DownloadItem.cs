@@ -44,6 +44,8 @@ namespace TelvaTo.UI
         protected int _CurVal;
         protected Int64 _filesize;
         protected ActionCode _actionCode;
+        // Each read of a resource makes a new bitmap: one, kept, for the comparison in setProgressbar.
+        private static readonly Image DownloadingStatusImage = Properties.Resources.DownloadingStatus;
 
         private frmMain _mainForm = null;
 
@@ -247,7 +249,7 @@ namespace TelvaTo.UI
                 {
                     if (downloadedBytes >= 0 && progbDLItem.Value != downloadedBytes && totalBytes > 0)
                     {
-                        _CurVal = (int)((downloadedBytes / totalBytes) * 100);
+                        _CurVal = (int)((downloadedBytes * 100) / totalBytes);
                     }
                 }
                 catch (Exception)
@@ -327,9 +329,9 @@ namespace TelvaTo.UI
                     lblDLItemDLSpeed.Text = string.Format("剩餘時間\r\n{0}", ETA);
                 }
 
-                if (lblDLStatus.Image != Properties.Resources.DownloadingStatus && _status != DownloadStatus.Finished)
+                if (lblDLStatus.Image != DownloadingStatusImage && _status != DownloadStatus.Finished)
                 {
-                    lblDLStatus.Image = Properties.Resources.DownloadingStatus;
+                    lblDLStatus.Image = DownloadingStatusImage;
                 }
 
                 // When finished, setDLStatus re-applies the finished look: a full bar, install and
@@ -337,6 +339,7 @@ namespace TelvaTo.UI
                 if (_status == DownloadStatus.Finished)
                 {
                     setDLStatus(_status);
+                    curval = progbDLItem.Maximum;
                     lblDLitemDLSize.Text = string.Empty;
                 }
                 else

@@ -19,7 +19,7 @@ namespace TelvaTo.lib
         {
             set
             {
-                _brush = null;
+                if (_brush != null) _brush.Dispose();
                 _brush = new SolidBrush(value);
             }
         }
@@ -32,7 +32,8 @@ namespace TelvaTo.lib
             {
                 _brush = new SolidBrush(Color.Gray);
             }
-            Rectangle rec = e.ClipRectangle;
+            // The client area, not the clip: a partial repaint must not change the fill.
+            Rectangle rec = ClientRectangle;
 
             // The fill is proportional to Value/Maximum, minus a 4 px border. For example, width
             // 200 with Value 50 of 100 gives 96 px.
@@ -40,7 +41,7 @@ namespace TelvaTo.lib
 
             if (ProgressBarRenderer.IsSupported)
             {
-                ProgressBarRenderer.DrawHorizontalBar(e.Graphics, e.ClipRectangle);
+                ProgressBarRenderer.DrawHorizontalBar(e.Graphics, ClientRectangle);
             }
 
             rec.Height = rec.Height - 4;
