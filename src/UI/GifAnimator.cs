@@ -29,6 +29,11 @@ namespace TelvaTo.UI
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                fTimer.Dispose();
+                graphics.Dispose();
+            }
             base.Dispose(disposing);
         }
         private void InitializeComponent()
@@ -76,6 +81,7 @@ namespace TelvaTo.UI
         /// </summary>
         private void DrawFrame()
         {
+            Draw(_currentFrame);
             if (_currentFrame < _frameCount - 1)
             {
                 _currentFrame++;
@@ -85,7 +91,6 @@ namespace TelvaTo.UI
                 _loopCounter++;
                 _currentFrame = 0;
             }
-            Draw(_currentFrame);
         }
 
         public GifAnimator()
@@ -118,7 +123,7 @@ namespace TelvaTo.UI
         /// Bitmap must be set before this call. Frame count uses integer division: a 250-pixel
         /// strip with 40-pixel frames gives 6 frames, and the last 10 pixels are never drawn.
         /// frWidth 0 throws, and so does a timer interval below 1. _currentFrame is not reset, so a
-        /// restart continues from the last frame drawn.
+        /// restart continues from the frame after the last one drawn.
         /// </summary>
         public void startAnimation(int frWidth, int DelayInterval, int LoopCount)
         {
