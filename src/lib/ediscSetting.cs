@@ -13,12 +13,13 @@ namespace TelvaTo.lib
             set
             {
                 // Paths inside the application folder are stored relative to it with a trailing
-                // backslash. With startup path C:\App, "C:\App\Dl" becomes "Dl\". Any other path
-                // is kept exactly as given.
-                if (value.StartsWith(System.Windows.Forms.Application.StartupPath))
+                // backslash. With startup path C:\App, "C:\App\Dl" becomes "Dl\" and "C:\App" itself
+                // ".\"; "C:\App2" is not inside it. Any other path is kept exactly as given.
+                if (value == System.Windows.Forms.Application.StartupPath || value.StartsWith(System.Windows.Forms.Application.StartupPath + "\\"))
                 {
                     _downloadFolder = value.Substring(System.Windows.Forms.Application.StartupPath.Length);
                     if (_downloadFolder.StartsWith("\\")) { _downloadFolder = _downloadFolder.Substring(1); }
+                    if (_downloadFolder == string.Empty) { _downloadFolder = "."; }
                     if(!_downloadFolder.EndsWith("\\")) { _downloadFolder += "\\"; }
                 }
                 else
