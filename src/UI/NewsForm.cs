@@ -620,7 +620,12 @@ namespace TelvaTo.UI
             {
                 Button btnSender = (Button)sender;
 
+                // Each read of a resource makes a new bitmap, so the one replaced is let go.
+                Image old = btnSender.Image;
+
                 btnSender.Image = Properties.Resources.LoginCloseHover;
+
+                old?.Dispose();
             }
             catch (Exception)
             { }
@@ -634,7 +639,11 @@ namespace TelvaTo.UI
             {
                 Button btnSender = (Button)sender;
 
+                Image old = btnSender.Image;
+
                 btnSender.Image = Properties.Resources.LoginClose;
+
+                old?.Dispose();
             }
             catch (Exception)
             { }

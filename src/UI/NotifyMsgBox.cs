@@ -110,7 +110,7 @@ namespace TelvaTo.UI
             this.DialogResult = DialogResult.No;
             if (parent!=null && this.Owner != parent)
                 this.Owner = parent;
-            if (this.Parent != null)
+            if (this.Owner != null)
                 this.StartPosition = FormStartPosition.CenterParent;
             else this.StartPosition = FormStartPosition.CenterScreen;
             UpdateUI(parent, ma);
@@ -168,7 +168,7 @@ namespace TelvaTo.UI
                 pnlNMsgHeader.Hide();
                 this.Height = 200;
             }
-            else if (tabCtlMsgBox.SelectedTab == tabPgFirstLogin)
+            else if (tabCtlMsgBox.SelectedTab == tabPgFirstLogin || tabCtlMsgBox.SelectedTab == tabPgAutoLogin)
             {
                 pnlNMsgHeader.Hide();
                 this.Height = 200;

@@ -76,7 +76,7 @@ namespace TelvaTo.lib {
 				Grade = Grade,
 				resource_1 = downloadFilename,
 				Action_IP = PublicIP,
-				fast_time = DateTime.Now.ToString("yyyyMMdd hh:mm:ss")
+				fast_time = DateTime.Now.ToString("yyyyMMdd HH:mm:ss")
 			};
 
 			string j = JsonConvert.SerializeObject(userData);
@@ -106,10 +106,13 @@ namespace TelvaTo.lib {
 			SalesName = String.Empty;
 			SalesPhone = String.Empty;
 			City = String.Empty;
+			Area = String.Empty;
 			Address = String.Empty;
 			Zip = String.Empty;
 			UpdateDate = String.Empty;
 			PublicIP = String.Empty;
+			IsEmailVerified = false;
+			IsMobilePhoneVerified = false;
 		}
 
 		public EDiscUser() {

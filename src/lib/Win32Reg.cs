@@ -87,6 +87,7 @@ namespace TelvaTo.lib
                 if (writeEntity != null)
                 {
                     writeEntity.SetValue(keyName, val);
+                    writeEntity.Close();
                     rVal = true;
                 }
             }

@@ -130,9 +130,8 @@ namespace TelvaTo.lib
 
             // 儲存至檔案
             File.WriteAllText(getAppFileName(), jsonStr, Encoding.UTF8);
+            bSuccessful = true;
 
-            // Returns false even after a successful write; callers cannot use the result to detect
-            // success.
             return bSuccessful;
         }
     }
