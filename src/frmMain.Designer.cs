@@ -231,7 +231,7 @@ namespace TelvaTo
             {
                 WebClient client = new WebClient();
                 client.Proxy = null;
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                 string sHTML = client.DownloadString(string.Format("http://{0}", _CheckPublicIPServer));
 
                 if (!string.IsNullOrEmpty(sHTML))
@@ -990,7 +990,7 @@ namespace TelvaTo
                 using (WebClient client = new WebClient())
                 {
                     client.Encoding = Encoding.UTF8;
-                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls;
+                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     client.Proxy = null;
                     sNews = client.DownloadString(_s3NewsUrl);
                 }

@@ -26,6 +26,8 @@ namespace Edisc2.Tests
         public static readonly string Out = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string Repo = Path.GetFullPath(Path.Combine(Out, "../../../../.."));
         public static string RequestsLog => Path.Combine(Environment.GetEnvironmentVariable("STUB_RUN") ?? Path.Combine(Repo, ".run"), "requests.log");
+        /// <summary>The stub server's own log: a line a request, https with its TLS version.</summary>
+        public static string ServerLog => Path.Combine(Path.GetDirectoryName(RequestsLog), "server.log");
 
         /// <summary>A run folder: this output folder plus the stand-ins beside the exe, and a HOME.</summary>
         public static string NewRun()
@@ -104,12 +106,12 @@ namespace Edisc2.Tests
             return killed;
         }
 
-        public static long LogLength() => File.Exists(RequestsLog) ? new FileInfo(RequestsLog).Length : 0;
+        public static long LogLength(string log = null) => File.Exists(log ?? RequestsLog) ? new FileInfo(log ?? RequestsLog).Length : 0;
 
-        /// <summary>What the stub server logged (GA, Firebase) since the given length of its log.</summary>
-        public static string LogSince(long from)
+        /// <summary>What the stub server logged (GA, Firebase; or in the given log) since the given length.</summary>
+        public static string LogSince(long from, string log = null)
         {
-            using (var fs = new FileStream(RequestsLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var fs = new FileStream(log ?? RequestsLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 fs.Seek(from, SeekOrigin.Begin);
                 return new StreamReader(fs).ReadToEnd();

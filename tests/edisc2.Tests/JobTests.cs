@@ -87,12 +87,15 @@ namespace Edisc2.Tests
 
         private static void LogsIn()
         {
+            long from = Child.LogLength(Child.ServerLog);
             Begin();
             Login();
             Assert.Equal("tabPgMobileMaster", Page.Name);
             Assert.Equal(new[] { "國中" }, TopNodes());
             Assert.Equal("王小明", Do(() => C<Button>("btnDLToolsLogout").Text));
             Assert.StartsWith("2024/09/01\r\n新學期教材已上架", DialogTexts.Last());
+            // The news is fetched over TLS 1.2, not held to TLS 1.0.
+            Assert.Contains(Child.LogSince(from, Child.ServerLog).Split('\n'), l => l.Contains("https/TLSv1.2 ") && l.Contains("/news.json"));
         }
 
         // 2. Wrong password, empty fields, a non-teacher and an unverified account: each its
