@@ -741,7 +741,8 @@ namespace TelvaTo
                 }
                 else
                 {
-                    sLoginURL = string.Format(_loginUrl, _apiUrl, sUID, sPwd, "wo");
+                    // Each is one path segment: escaped, so that /, ?, # or % stay part of it.
+                    sLoginURL = string.Format(_loginUrl, _apiUrl, Uri.EscapeDataString(sUID), Uri.EscapeDataString(sPwd), "wo");
                 }
             }
 
@@ -758,7 +759,13 @@ namespace TelvaTo
             {
                 ws_api_profile = ssWebClient.getPost(sLoginURL);
                 TelvaTo.lib.WoAuth woAuth = Newtonsoft.Json.JsonConvert.DeserializeObject<TelvaTo.lib.WoAuth>(ws_api_profile);
-                if (woAuth.isTeacherAuth())
+                if (woAuth == null)
+                {
+                    // 沒有回應 (連線失敗或空白)
+                    lblLoginMsg.Text = @"無法連線網路，請確認網路是否正常！";
+                    pnlLoginMsg.Show();
+                }
+                else if (woAuth.isTeacherAuth())
                 {
                     sRes = woAuth.token;
                 }

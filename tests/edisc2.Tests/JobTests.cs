@@ -99,7 +99,7 @@ namespace Edisc2.Tests
         }
 
         // 2. Wrong password, empty fields, a non-teacher and an unverified account: each its
-        // message, and the login page stays.
+        // message, and the login page stays; then a password with URL characters logs in.
         [Fact]
         public void LoginRefused() => Job(RefusesLogins);
 
@@ -118,6 +118,9 @@ namespace Edisc2.Tests
                 Assert.Equal(c[2], Do(() => C<Label>("lblLoginMsg").Text));
                 Assert.Equal("tabPgLogin", Page.Name);
             }
+            // A password with /, ? and # reaches the api host whole.
+            Login("primary@example.com", "secret/4?#");
+            Assert.Equal("tabPgMobileMaster", Page.Name);
         }
 
         // 3. Remember password and auto-login: the password kept encrypted, filled in at the next
