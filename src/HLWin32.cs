@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using IWshRuntimeLibrary;
+using File = System.IO.File;
 
 namespace TelvaTo
 {

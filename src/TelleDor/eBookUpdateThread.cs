@@ -6,6 +6,7 @@ using System;
 using Newtonsoft.Json;
 using System.IO;
 using IWshRuntimeLibrary;
+using File = System.IO.File;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text;
@@ -147,7 +148,7 @@ namespace TelleDor
         }
         /// <summary>
         /// Only folders directly under RootFolderName at each drive root count as books. Each book
-        /// gets a "ver" record, which is created when missing.
+        /// gets a "ver" record, which is created when missing and the folder can be written.
         /// </summary>
         protected List<eBooksVer> getInstalledVer()
         {
@@ -208,7 +209,15 @@ namespace TelleDor
                                 cbk.name = sTmp;
                                 cbk.path = eBooker;
                                 sVrJosn = JsonConvert.SerializeObject(cbk);
-                                File.WriteAllText(sVer, sVrJosn);
+                                // A book on read-only media keeps no record, and still counts.
+                                try
+                                {
+                                    File.WriteAllText(sVer, sVrJosn);
+                                }
+                                catch (Exception ex)
+                                {
+                                    Console.WriteLine(ex);
+                                }
                             }
                             if (cbk != null)
                             {
@@ -232,7 +241,16 @@ namespace TelleDor
                 webClient.Encoding = System.Text.Encoding.UTF8;
                 // A null proxy makes the request skip the system proxy settings.
                 webClient.Proxy = null;
-                string data = webClient.DownloadString(_eBookUpdateListUrl);
+                string data = string.Empty;
+                // Offline or a server error: no list, as with an empty response.
+                try
+                {
+                    data = webClient.DownloadString(_eBookUpdateListUrl);
+                }
+                catch (WebException ex)
+                {
+                    Console.WriteLine(ex);
+                }
 
                 // An empty response leaves the result null, and getUpdateList then returns null.
                 if (!string.IsNullOrEmpty(data))
@@ -305,6 +323,7 @@ namespace TelleDor
             {
                 if (ver.name == displayName)
                 {
+                    ret = Path.GetPathRoot(ver.path);
                     break;
                 }
             }

@@ -473,7 +473,7 @@ namespace Edisc2.Tests
         }
 
         // 15. Book updates: an installed book older than the lists is offered (update list and push
-        // list) and the offered files download.
+        // list) and the offered files download; a book folder that cannot be written stops nothing.
         [Fact]
         public void BookUpdates()
         {
@@ -481,9 +481,15 @@ namespace Edisc2.Tests
             bool made = !Directory.Exists(book);
             Directory.CreateDirectory(book);
             File.WriteAllText(Path.Combine(book, "ver"), "{\"name\":\"5b0f8e2c-7a41-4d3e-9c16-2f8a0b7d4e93\",\"date\":\"20240801000000\",\"path\":\"" + book + "\"}");
+            // A book without a ver record in a folder that cannot be written (as on a disc).
+            string readOnly = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(book), "0d1e2f3a-4b5c-4d6e-8f70-8192a3b4c5d6")).FullName;
+            Func<string, int> chattr = flag => { using (var p = System.Diagnostics.Process.Start("chattr", flag + " \"" + readOnly + "\"")) { p.WaitForExit(); return p.ExitCode; } };
+            Assert.Equal(0, chattr("+i"));
             try { Job(OffersBookUpdates); }
             finally
             {
+                chattr("-i");
+                Directory.Delete(readOnly);
                 if (made)
                 {
                     Directory.Delete(book, true);
