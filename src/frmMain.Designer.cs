@@ -608,6 +608,11 @@ namespace TelvaTo
                             VerLocal = new System.Version("1.0.0.0");
                         }
                     }
+                    else
+                    {
+                        // No local file version for it: not the previous file's version either.
+                        VerLocal = new System.Version("1.0.0.0");
+                    }
 
                     //新版本
                     if (f == null)

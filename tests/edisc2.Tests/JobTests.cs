@@ -444,6 +444,7 @@ namespace Edisc2.Tests
         }
 
         // 14. Program update: the newer program file downloads as *.su; the next start runs su.exe.
+        // An entry whose version is kept in a setting is compared on its own.
         [Fact]
         public void ProgramUpdate()
         {
@@ -463,6 +464,19 @@ namespace Edisc2.Tests
             Until(() => Aria2Status._AppSetting.RunUpdate, 20, "the update downloaded");
             Assert.True(Saved().RunUpdate);
             Assert.Equal(2097171, new FileInfo(Downloaded("edisc2.exe.su")).Length);
+            // A file whose version is kept in a setting is compared with no version of its own,
+            // not with that of the file before it (edisc2.exe, 2.0.0.0).
+            string uri = "http://cdn.textbook-press.example/edisc2/update/edisc2.exe";
+            string list = JsonConvert.SerializeObject(new
+            {
+                files = new[]
+                {
+                    new { name = "edisc2", type = "exe", version = "1.0.0.0", settingName = "", uri, id = "exe" },
+                    new { name = "電子書", type = "zip", version = "1.5.0.0", settingName = "eBookZipVer", uri, id = "zip" },
+                },
+            });
+            Do(() => { Invoke(Main, "loadFileVersion", list); Invoke(Main, "checkUpdate"); });
+            Until(() => File.Exists(Downloaded("電子書.zip.su")), 20, "the newer zip downloaded");
         }
 
         private static void RunsUpdate()
