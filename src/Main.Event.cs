@@ -213,6 +213,7 @@ namespace TelvaTo
                         try
                         {
                             TelvaTo.lib.eBookPushUpateThread sqt = TelvaTo.lib.eBookPushUpateThread.Instance;
+                            sqt.Notifycation -= Ebput_Notifycation;
                             sqt.Notifycation += Ebput_Notifycation;
                             sqt.Start();
                         }
@@ -308,6 +309,8 @@ namespace TelvaTo
                     {
                         Console.WriteLine(x);
                         Console.WriteLine(string.Format(@"{0}. OpenIDLogin", 13));
+                        // Not logged in without the file tree.
+                        _CurentUser = null;
                     }
                 }
             }
@@ -366,6 +369,9 @@ namespace TelvaTo
                         } catch(Exception x) {
                             Console.WriteLine(x);
                             Console.WriteLine(string.Format(@"{0}. LoginAndDownload", 13));
+                            // Not logged in without the file tree, and nothing to download from.
+                            _CurentUser = null;
+                            return;
                         }
                     }
                 }
@@ -509,14 +515,15 @@ namespace TelvaTo
         private void lblDLResources_Paint(object sender, PaintEventArgs e)
         {
             base.OnPaint(e);
+            Label label = (Label)sender;
 
             using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush =
                     new System.Drawing.Drawing2D.LinearGradientBrush(new System.Drawing.Point(0, 0),
-        new System.Drawing.Point(this.Width, 0), Color.FromArgb((int)((byte)255), (int)((byte)255), (int)((byte)255)),
+        new System.Drawing.Point(label.Width, 0), Color.FromArgb((int)((byte)255), (int)((byte)255), (int)((byte)255)),
                         Color.FromArgb((int)((byte)0), (int)((byte)0), (int)((byte)255)))) //set the LGBs color
 
             {
-                e.Graphics.FillRectangle(linearGradientBrush, this.ClientRectangle);
+                e.Graphics.FillRectangle(linearGradientBrush, label.ClientRectangle);
             }
         }
         private void btnHide_Click(object sender, EventArgs e)
@@ -869,6 +876,7 @@ namespace TelvaTo
             } catch(Exception x) {
                 Console.WriteLine(x);
             }
+            TaskKillProc.Dispose();
             Console.WriteLine(@"Cleared");
             Console.WriteLine(@"Now Restart HLOpenID");
             Process HLOpenIdProcess = new Process();
@@ -876,6 +884,7 @@ namespace TelvaTo
             HLOpenIdProcess.StartInfo.Arguments = string.Format(@"{0} ""{1}""", _openIdCommand, Application.ExecutablePath);
             HLOpenIdProcess.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
             HLOpenIdProcess.Start();
+            HLOpenIdProcess.Dispose();
             Console.WriteLine(@"OpenID web page has called");
         }
         #endregion

@@ -301,9 +301,9 @@ namespace TelvaTo
                 {
                     Console.WriteLine("傳送資訊不為空值，繼續告知已存在執行檔相關資訊。");
                     // The info is also written to Info.dat beside the executable, giving the
-                    // running copy a file copy next to the window message.
+                    // running copy a file copy of what the window message forwards.
                     string fileName = Path.Combine(Application.StartupPath, "Info.dat");
-                    File.WriteAllText(fileName, oneInfo.DownloadInfo);
+                    File.WriteAllText(fileName, oneInfo.ActionCode == 2 ? oneInfo.LoginInfo : oneInfo.DownloadInfo);
                     Application.DoEvents();
 
                     Process currentPs = Process.GetCurrentProcess();

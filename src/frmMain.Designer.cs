@@ -477,7 +477,7 @@ namespace TelvaTo
         private void appendDLPanel()
         {
             Panel dlPanel = new Panel();
-            dlPanel.Name = "Pnl" + System.DateTime.Now.ToString("yyyyMMddHHnnss");
+            dlPanel.Name = "Pnl" + System.DateTime.Now.ToString("yyyyMMddHHmmss");
             pnlDLContent.AutoScroll = true;
             pnlDLContent.Controls.Add(dlPanel);
         }
