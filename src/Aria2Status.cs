@@ -175,15 +175,15 @@ namespace TelvaTo
             // configured directory.
             TelvaTo.lib.AriaConfig theAC = TelvaTo.lib.AriaConfig.getInstance(string.Empty);
             tempProgramPath = theAC.Dir;
-            if (actionCode == 2)
+            if (actionCode == (int)BKActionCode.su)
             {
                 backupFilePath = Path.Combine(tempProgramPath, _suExe);
             }
-            else if (actionCode == 1)
+            else if (actionCode == (int)BKActionCode.edisc2)
             {
                 backupFilePath = Path.Combine(tempProgramPath, _ediscExe);
             }
-            else if (actionCode == 3)
+            else if (actionCode == (int)BKActionCode.telledor_installer)
             {
                 backupFilePath = Path.Combine(tempProgramPath, _telledor_installerExe);
             }

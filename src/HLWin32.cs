@@ -32,7 +32,7 @@ namespace TelvaTo
         public static int WM_HL_MSG = 0;
 
         /// <summary>WM_COPYDATA 的訊息類型 (wParam 與 dwData)：啟動資訊</summary>
-        private const int COPYDATA_STARTUP_INFO = 2;
+        public const int COPYDATA_STARTUP_INFO = 2;
 
         [StructLayout(LayoutKind.Sequential)]
         private struct COPYDATASTRUCT

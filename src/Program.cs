@@ -227,9 +227,9 @@ namespace TelvaTo
                     Console.WriteLine("iErrNo 3");
                     iErrNo = 4;
                     // 檢查是否需執行程式更新
-                    string bkfile = Aria2Status.getBKFile(1, Aria2Status._DLBKFileExt);
+                    string bkfile = Aria2Status.getBKFile((int)Aria2Status.BKActionCode.edisc2, Aria2Status._DLBKFileExt);
                     iErrNo = 5;
-                    string oldAriaFile = Aria2Status.getBKFile(1, string.Empty);
+                    string oldAriaFile = Aria2Status.getBKFile((int)Aria2Status.BKActionCode.edisc2, string.Empty);
                     iErrNo = 6;
 
                     if (Aria2Status._AppSetting.RunUpdate)
@@ -245,7 +245,7 @@ namespace TelvaTo
                                 iErrNo = 7;
 
                                 string param = string.Format(Aria2Status._updateParams,
-                                    2, "NULL", bkfile, oldAriaFile);
+                                    (int)Aria2Status.UpdateActionCode.UpdateNRestart, "NULL", bkfile, oldAriaFile);
                                 iErrNo = 8;
                                 Process objProcess = null;
                                 iErrNo = 9;

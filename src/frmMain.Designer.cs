@@ -449,7 +449,7 @@ namespace TelvaTo
             string strCommand = Aria2Status._updateParams;
 
             strCommand = string.Format(strCommand
-                                        , 3
+                                        , (int)Aria2Status.UpdateActionCode.RestartProgram
                                         , _ClassName
                                         , strCurProcessID
                                         , strExeLocation);

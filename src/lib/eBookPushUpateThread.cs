@@ -148,9 +148,8 @@ namespace TelvaTo.lib
                             if ((UpdInfo != null) && (this.Notifycation != null))
                             {
                                 // This runs on the worker thread, so handlers that touch controls
-                                // must marshal to the UI thread. The value 1 equals
-                                // ThreadAction.Update.
-                                this.Notifycation(1, UpdInfo);
+                                // must marshal to the UI thread.
+                                this.Notifycation((int)ThreadAction.Update, UpdInfo);
                             }
                         }
                     }

@@ -305,10 +305,10 @@ namespace Edisc2.Tests
             Assert.True(Do(() => Main.Visible));
 
             string info = "1;edisc://fileid=2112&token=" + Token;
-            var cds = new CopyData { dwData = (IntPtr)2, cbData = info.Length + 1, lpData = Marshal.StringToHGlobalAnsi(info) };
+            var cds = new CopyData { dwData = (IntPtr)HLWin32.COPYDATA_STARTUP_INFO, cbData = info.Length + 1, lpData = Marshal.StringToHGlobalAnsi(info) };
             IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(cds));
             Marshal.StructureToPtr(cds, p, false);
-            SendMessage(HLWin32.WM_COPYDATA, (IntPtr)2, p);
+            SendMessage(HLWin32.WM_COPYDATA, (IntPtr)HLWin32.COPYDATA_STARTUP_INFO, p);
             UntilFinished("2112");
             Assert.Equal("王小明", Do(() => C<Button>("btnDLToolsLogout").Text));
         }
