@@ -212,10 +212,10 @@ namespace TelvaTo
                         this.firebaseQueue.Enqueue(message);
                         try
                         {
-                            TelvaTo.lib.eBookPushUpateThread sqt = TelvaTo.lib.eBookPushUpateThread.Instance;
-                            sqt.Notifycation -= Ebput_Notifycation;
-                            sqt.Notifycation += Ebput_Notifycation;
-                            sqt.Start();
+                            TelvaTo.lib.eBookPushUpateThread ebput = TelvaTo.lib.eBookPushUpateThread.Instance;
+                            ebput.Notifycation -= Ebput_Notifycation;
+                            ebput.Notifycation += Ebput_Notifycation;
+                            ebput.Start();
                         }
                         catch (Exception)
                         {

@@ -153,8 +153,8 @@ namespace TelleDor
         protected List<eBooksVer> getInstalledVer()
         {
             List<eBooksVer> lsteBv = new List<eBooksVer>();
-            string cRrall = string.Empty;
-            string sVrJosn = string.Empty;
+            string sRootFolder = string.Empty;
+            string sVerJson = string.Empty;
             DriveInfo[] drs = getDrivers();
             string sVer;
             string sTmp;
@@ -169,23 +169,23 @@ namespace TelleDor
             {
                 foreach (DriveInfo dr in drs)
                 {
-                    cRrall = Path.Combine(dr.Name, RootFolderName);
-                    if (Directory.Exists(cRrall))
+                    sRootFolder = Path.Combine(dr.Name, RootFolderName);
+                    if (Directory.Exists(sRootFolder))
                     {
-                        eBooks = Directory.GetDirectories(cRrall);
-                        foreach (var eBooker in eBooks)
+                        eBooks = Directory.GetDirectories(sRootFolder);
+                        foreach (var sBookFolder in eBooks)
                         {
                             cbk = null;
-                            sVer = Path.Combine(eBooker, "ver");
+                            sVer = Path.Combine(sBookFolder, "ver");
                             if (File.Exists(sVer))
                             {
-                                sVrJosn = File.ReadAllText(sVer);
-                                cbk = JsonConvert.DeserializeObject<eBooksVer>(sVrJosn);
+                                sVerJson = File.ReadAllText(sVer);
+                                cbk = JsonConvert.DeserializeObject<eBooksVer>(sVerJson);
                                 // The stored path is replaced with the folder actually found, so a
                                 // copied or moved book reports where it is now.
-                                if (cbk.path != eBooker)
+                                if (cbk.path != sBookFolder)
                                 {
-                                    cbk.path = eBooker;
+                                    cbk.path = sBookFolder;
                                 }
 
                             }
@@ -193,13 +193,13 @@ namespace TelleDor
                             {
                                 // Path.GetFileName returns empty for a path ending in a backslash,
                                 // so the backslash is trimmed first.
-                                if (eBooker.EndsWith("\\"))
+                                if (sBookFolder.EndsWith("\\"))
                                 {
-                                    sTmp = eBooker.Substring(0, eBooker.Length - 1);
+                                    sTmp = sBookFolder.Substring(0, sBookFolder.Length - 1);
                                 }
                                 else
                                 {
-                                    sTmp = eBooker;
+                                    sTmp = sBookFolder;
                                 }
                                 sTmp = Path.GetFileName(sTmp);
                                 cbk = new eBooksVer();
@@ -207,12 +207,12 @@ namespace TelleDor
                                 // stamp, so a book without a record always counts as outdated.
                                 cbk.date = DateTime.MinValue.ToString("yyyyMMddHHmmss");
                                 cbk.name = sTmp;
-                                cbk.path = eBooker;
-                                sVrJosn = JsonConvert.SerializeObject(cbk);
+                                cbk.path = sBookFolder;
+                                sVerJson = JsonConvert.SerializeObject(cbk);
                                 // A book on read-only media keeps no record, and still counts.
                                 try
                                 {
-                                    File.WriteAllText(sVer, sVrJosn);
+                                    File.WriteAllText(sVer, sVerJson);
                                 }
                                 catch (Exception ex)
                                 {

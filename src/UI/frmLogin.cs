@@ -21,7 +21,7 @@ namespace TelvaTo.UI
         }
 
         private string _googleCID = "GOOGLE_CLIENT_ID_PLACEHOLDER";
-        private string _googleSecret = "https://www.googleapis.com/auth/userinfo.profile";
+        private string _googleScope = "https://www.googleapis.com/auth/userinfo.profile";
         private string _googleRedirectUrl = "https://accounts.login.example/login/sitelogin/";
         private string _googleLoginUrl = "https://accounts.google.com/o/oauth2/auth?response_type=token&client_id={0}&redirect_uri={1}&scope={2}";
 
@@ -217,7 +217,7 @@ namespace TelvaTo.UI
             }
             else if (_theType == LoginType.LT_Google)
             {
-                uri = string.Format(_googleLoginUrl, _googleCID, _googleRedirectUrl, _googleSecret);
+                uri = string.Format(_googleLoginUrl, _googleCID, _googleRedirectUrl, _googleScope);
             }
 
             _user_id = string.Empty;
