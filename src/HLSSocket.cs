@@ -50,7 +50,7 @@ namespace TelvaTo
             this.HTTPSClient.CertStorage = null;
             this.HTTPSClient.ClientCertStorage = null;
             this.HTTPSClient.CookieManager = null;
-            this.tElDNSSettings1.AllowStatuses = ((byte)(11));
+            this.tElDNSSettings1.AllowStatuses = 11;
             this.tElDNSSettings1.Port = 53;
             // DNS timeouts are in milliseconds: 3 s per query and 15 s for the whole lookup.
             this.tElDNSSettings1.QueryTimeout = 3000;
@@ -58,15 +58,15 @@ namespace TelvaTo
             this.HTTPSClient.DNS = this.tElDNSSettings1;
             this.HTTPSClient.ForceNTLMAuth = false;
             this.HTTPSClient.ForceResumeIfDestinationChanges = false;
-            this.HTTPSClient.HTTPProxyAuthentication = ((SBHTTPSConstants.TSBHTTPProxyAuthentication)(SBHTTPSConstants.TSBHTTPProxyAuthentication.paNone));
+            this.HTTPSClient.HTTPProxyAuthentication = SBHTTPSConstants.TSBHTTPProxyAuthentication.paNone;
             this.HTTPSClient.HTTPProxyHost = "";
             this.HTTPSClient.HTTPProxyPassword = "";
             this.HTTPSClient.HTTPProxyPort = 3128;
             this.HTTPSClient.HTTPProxyUsername = "";
-            this.HTTPSClient.HTTPVersion = ((SBHTTPSConstants.TSBHTTPVersion)(SBHTTPSConstants.TSBHTTPVersion.hvHTTP10));
+            this.HTTPSClient.HTTPVersion = SBHTTPSConstants.TSBHTTPVersion.hvHTTP10;
             this.HTTPSClient.IgnoreUnknownTransferEncodings = false;
             this.HTTPSClient.IncomingSpeedLimit = 0;
-            this.HTTPSClient.KeepAlivePolicy = ((SBHTTPSClient.TSBHTTPKeepAlivePolicy)(SBHTTPSClient.TSBHTTPKeepAlivePolicy.hkRequestDefined));
+            this.HTTPSClient.KeepAlivePolicy = SBHTTPSClient.TSBHTTPKeepAlivePolicy.hkRequestDefined;
             this.HTTPSClient.LocalAddress = "";
             this.HTTPSClient.LocalPort = 0;
             this.HTTPSClient.MaxRedirections = 10;
@@ -74,7 +74,7 @@ namespace TelvaTo
             this.HTTPSClient.OutputStream = null;
             this.HTTPSClient.PersistentAuthHeader = true;
             this.HTTPSClient.PortKnock = null;
-            this.HTTPSClient.RenegotiationAttackPreventionMode = ((SBSSLCommon.TSBRenegotiationAttackPreventionMode)(SBSSLCommon.TSBRenegotiationAttackPreventionMode.rapmAuto));
+            this.HTTPSClient.RenegotiationAttackPreventionMode = SBSSLCommon.TSBRenegotiationAttackPreventionMode.rapmAuto;
             this.HTTPSClient.RequestCompressionGZip = false;
             this.HTTPSClient.RequestCompressionLevel = 0;
             this.tElHTTPRequestParams1.Accept = "";
@@ -87,18 +87,18 @@ namespace TelvaTo
             this.tElHTTPRequestParams1.ContentRangeFullSize = -1;
             this.tElHTTPRequestParams1.ContentRangeStart = -1;
             this.tElHTTPRequestParams1.ContentType = "";
-            this.tElHTTPRequestParams1.Date = new System.DateTime(((long)(0)));
+            this.tElHTTPRequestParams1.Date = new System.DateTime(0);
             this.tElHTTPRequestParams1.From = "";
             this.tElHTTPRequestParams1.Host = "";
             this.tElHTTPRequestParams1.IfMatch = "";
-            this.tElHTTPRequestParams1.IfModifiedSince = new System.DateTime(((long)(0)));
+            this.tElHTTPRequestParams1.IfModifiedSince = new System.DateTime(0);
             this.tElHTTPRequestParams1.IfNoneMatch = "";
-            this.tElHTTPRequestParams1.IfUnmodifiedSince = new System.DateTime(((long)(0)));
+            this.tElHTTPRequestParams1.IfUnmodifiedSince = new System.DateTime(0);
             this.tElHTTPRequestParams1.Password = "";
             this.tElHTTPRequestParams1.Referer = "";
             this.tElHTTPRequestParams1.UserAgent = "SecureBlackbox";
             this.tElHTTPRequestParams1.Username = "";
-            this.HTTPSClient.RequestParameters = ((SBHTTPSClient.TElHTTPRequestParams)(tElHTTPRequestParams1));
+            this.HTTPSClient.RequestParameters = this.tElHTTPRequestParams1;
             this.HTTPSClient.SAMLAdapter = null;
             this.HTTPSClient.SendBufferSize = 65535;
             this.tElClientSocketBinding1.LocalIntfAddress = "";
@@ -109,14 +109,14 @@ namespace TelvaTo
             this.HTTPSClient.SocketBinding = this.tElClientSocketBinding1;
             // Timeout in milliseconds (60 s).
             this.HTTPSClient.SocketTimeout = 60000;
-            this.HTTPSClient.SocksAuthentication = ((SBSocket.TSBSocksAuthentication)(SBSocket.TSBSocksAuthentication.saNoAuthentication));
+            this.HTTPSClient.SocksAuthentication = SBSocket.TSBSocksAuthentication.saNoAuthentication;
             this.HTTPSClient.SocksPassword = "";
             this.HTTPSClient.SocksPort = 1080;
             this.HTTPSClient.SocksResolveAddress = false;
             this.HTTPSClient.SocksServer = null;
             this.HTTPSClient.SocksUseIPv6 = false;
             this.HTTPSClient.SocksUserCode = "";
-            this.HTTPSClient.SocksVersion = ((byte)(1));
+            this.HTTPSClient.SocksVersion = 1;
             this.HTTPSClient.SRPPassword = "";
             this.HTTPSClient.SRPUserName = "";
             this.HTTPSClient.SSLEnabled = false;
@@ -133,7 +133,7 @@ namespace TelvaTo
             this.HTTPSClient.UseWebTunneling = false;
             this.HTTPSClient.Versions = 28;
             this.HTTPSClient.WebTunnelAddress = null;
-            this.HTTPSClient.WebTunnelAuthentication = ((SBSocket.TSBSocksAuthentication)(SBSocket.TSBSocksAuthentication.saNoAuthentication));
+            this.HTTPSClient.WebTunnelAuthentication = SBSocket.TSBSocksAuthentication.saNoAuthentication;
             this.HTTPSClient.WebTunnelPassword = null;
             this.HTTPSClient.WebTunnelPort = 3128;
             this.HTTPSClient.WebTunnelUserId = null; 

@@ -519,8 +519,8 @@ namespace TelvaTo
 
             using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush =
                     new System.Drawing.Drawing2D.LinearGradientBrush(new System.Drawing.Point(0, 0),
-        new System.Drawing.Point(label.Width, 0), Color.FromArgb((int)((byte)255), (int)((byte)255), (int)((byte)255)),
-                        Color.FromArgb((int)((byte)0), (int)((byte)0), (int)((byte)255)))) //set the LGBs color
+        new System.Drawing.Point(label.Width, 0), Color.FromArgb(255, 255, 255),
+                        Color.FromArgb(0, 0, 255))) //set the LGBs color
 
             {
                 e.Graphics.FillRectangle(linearGradientBrush, label.ClientRectangle);

@@ -590,7 +590,7 @@ namespace TelvaTo
                                 {
                                     try
                                     {
-                                        VerLocal = new System.Version(Aria2Status._AppSetting.eBookZipVer.ToString());
+                                        VerLocal = new System.Version(Aria2Status._AppSetting.eBookZipVer);
                                     }
                                     catch (Exception)
                                     {

@@ -517,7 +517,7 @@ namespace TelvaTo.UI
                 // The shell item list from ILCreateFromPathW must be released with ILFree once
                 // Explorer has been asked to open the folder with the file selected.
                 pidlFolder = HLWin32.ILCreateFromPathW(dir);
-                HLWin32.SHOpenFolderAndSelectItems(pidlFolder, 0, (IntPtr)0, 0);
+                HLWin32.SHOpenFolderAndSelectItems(pidlFolder, 0, IntPtr.Zero, 0);
                 HLWin32.ILFree(pidlFolder);
             }
             else if (strName == "btnDLItemInstall")

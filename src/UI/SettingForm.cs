@@ -319,14 +319,14 @@ namespace TelvaTo.UI
         {
             if (sender == null) { return; }
             Button btn = (Button)sender;
-            btn.Image = (System.Drawing.Image)TelvaTo.Properties.Resources.LoginCloseHover;
+            btn.Image = TelvaTo.Properties.Resources.LoginCloseHover;
         }
 
         private void btnSettingMouse_Leave(object sender, EventArgs e)
         {
             if (sender == null) { return; }
             Button btn = (Button)sender;
-            btn.Image = (System.Drawing.Image)TelvaTo.Properties.Resources.LoginClose;
+            btn.Image = TelvaTo.Properties.Resources.LoginClose;
         }
         #endregion
 

@@ -160,7 +160,7 @@ namespace TelvaTo.UI
                     val_key = query.GetKey(i);
                     if (val_key.IndexOf("access_token") >= 0)
                     {
-                        access_token = query.Get(i).ToString();
+                        access_token = query.Get(i);
                         //取得usder id
                         try
                         {

@@ -37,7 +37,7 @@ namespace TelvaTo.lib
 
             // The fill is proportional to Value/Maximum, minus a 4 px border. For example, width
             // 200 with Value 50 of 100 gives 96 px.
-            rec.Width = (int)(rec.Width * ((double)Value / (double)Maximum)) - 4;
+            rec.Width = (int)(rec.Width * ((double)Value / Maximum)) - 4;
 
             if (ProgressBarRenderer.IsSupported)
             {
