@@ -237,12 +237,10 @@ namespace TelvaTo
         /// </summary>
         public static string toJsonRemove(string id,string gid)
         {
-            string jsonString = string.Empty;
-            jsonString = "{\"jsonrpc\":\"2.0\",\"id\":\""
+            return "{\"jsonrpc\":\"2.0\",\"id\":\""
                 + _HLRemove + "-" + id 
                 + "\",\"method\":\"aria2.remove\",\"params\":[\""
                 + gid + "\"]}";
-            return jsonString;
         }
 
         /// <summary>
@@ -251,12 +249,10 @@ namespace TelvaTo
         /// </summary>
         public static string toJsonPause(string id, string gid)
         {
-            string jsonString = string.Empty;
-            jsonString = "{\"jsonrpc\":\"2.0\",\"id\":\""
+            return "{\"jsonrpc\":\"2.0\",\"id\":\""
                 + _HLQperation + "-" + id 
                 + "\",\"method\":\"aria2.pause\",\"params\":[\""
                 + gid + "\"]}";
-            return jsonString;
         }
 
         public static string toJsonForcePauseAll(string id)
@@ -284,14 +280,11 @@ namespace TelvaTo
         /// </summary>
         public static string toJsonQuery(string id, string gid)
         {
-            string jsonString = string.Empty;
-            jsonString = "{\"jsonrpc\":\"2.0\",\"id\":\""
+            return "{\"jsonrpc\":\"2.0\",\"id\":\""
                 + _HLQuery + "-" + id
                 + "\",\"method\":\"aria2.tellStatus\",\"params\":[\""
                 + gid +
                 "\",[\"gid\",\"status\",\"totalLength\",\"completedLength\",\"uploadLength\",\"downloadSpeed\",\"numSeeders\",\"seeder\",\"pieceLength\",\"numPieces\",\"connections\",\"errorCode\",\"errorMessage\",\"dir\",\"verifiedLength\",\"verifyIntegrityPending\"]]}";
-
-            return jsonString;
         }
 
         public class ResultInfo

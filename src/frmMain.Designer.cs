@@ -30,11 +30,9 @@ namespace TelvaTo
                         {
                             if (!string.IsNullOrEmpty(onefile.ID) && !string.IsNullOrEmpty(onefile.GID))
                             {
-                                string strJson = string.Empty;
                                 if (onefile.Status == S3Files.DownloadStatus.Downloading)
                                 {
-                                    strJson = createDLStatusJson(onefile.ID, onefile.GID);
-                                    sendRPC(strJson);
+                                    sendRPC(createDLStatusJson(onefile.ID, onefile.GID));
                                 }
                             }
                         }
@@ -257,7 +255,6 @@ namespace TelvaTo
 
         private string createDLList(QueryDownloadList qLst)
         {
-            string sRes = string.Empty;
             Newtonsoft.Json.Linq.JObject jRPC = new Newtonsoft.Json.Linq.JObject();
             jRPC["jsonrpc"] = "2.0";
             jRPC["id"] = string.Format("{0}-List", Aria2Status._HLQuery);
@@ -281,9 +278,7 @@ namespace TelvaTo
                 jRPC["method"] = "aria2.getGlobalStat";
             }
 
-
-            sRes = Newtonsoft.Json.JsonConvert.SerializeObject(jRPC);
-            return sRes;
+            return Newtonsoft.Json.JsonConvert.SerializeObject(jRPC);
         }
 
         private void ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -441,18 +436,12 @@ namespace TelvaTo
         public void RestartDownloadApp()
         {
             Process processA = null;
-            string strCurProcessID = string.Empty;
-            string strExeLocation = string.Empty;
-
-            strCurProcessID = "null";
-            strExeLocation = Application.ExecutablePath;
-            string strCommand = Aria2Status._updateParams;
-
-            strCommand = string.Format(strCommand
+            string strCurProcessID = "null";
+            string strCommand = string.Format(Aria2Status._updateParams
                                         , (int)Aria2Status.UpdateActionCode.RestartProgram
                                         , _ClassName
                                         , strCurProcessID
-                                        , strExeLocation);
+                                        , Application.ExecutablePath);
 
             this.Hide();
             terminateDLService();
@@ -698,9 +687,7 @@ namespace TelvaTo
 
         private string getOAuthUserID()
         {
-            string sRes = string.Empty;
-
-            return sRes;
+            return string.Empty;
         }
 
         private string getAPIToken(TelvaTo.UI.frmLogin.LoginType theLT)

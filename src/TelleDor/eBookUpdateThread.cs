@@ -111,8 +111,7 @@ namespace TelleDor
         }
         protected DriveInfo[] getDrivers()
         {
-            DriveInfo[] drs = DriveInfo.GetDrives ();
-            return drs; 
+            return DriveInfo.GetDrives();
         }
         private eBookUpdateThread() {
             reset();
@@ -160,8 +159,6 @@ namespace TelleDor
             string sTmp;
             eBooksVer cbk;
             string[] eBooks;
-            DateTime dt = DateTime.Now;
-            dt.ToString("yyyyMMddHHmmss");
             sVer = string.Empty;
             sTmp = string.Empty;
             cbk = null;
@@ -263,13 +260,11 @@ namespace TelleDor
         }
         protected string getLastDirectoryName(string sPath)
         {
-            string s = string.Empty;
             if (sPath.EndsWith("\\"))
             {
                 sPath = sPath.Substring(0,sPath.Length -1);
             }
-            s = Path.GetFileName(sPath);
-            return s;
+            return Path.GetFileName(sPath);
         }
         /// <summary>
         /// Returns null, not an empty list, when either input is null or nothing is newer. A

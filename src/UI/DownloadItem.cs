@@ -510,8 +510,7 @@ namespace TelvaTo.UI
             }
             else if (strName == "btnDLItemOpen")
             {
-                string dir = config.Dir;
-                dir = Path.Combine(dir, DisplayName);
+                string dir = Path.Combine(config.Dir, DisplayName);
 
                 IntPtr pidlFolder;
                 // The shell item list from ILCreateFromPathW must be released with ILFree once

@@ -233,16 +233,12 @@ log-level={13}";
         {
             // Boolean formats as "True"/"False". It is lowercased to match the "true" comparison
             // in LoadFromFile.
-            string result = String.Format("{0}", bVal);
-            result = result.ToLower();
-
-            return result;
+            return String.Format("{0}", bVal).ToLower();
         }
 
         public void save(string filename)
         {
-            string content = _configContent;
-            string result = String.Format(content, Dir, FileAllocation, boolToString(DownloadContinue),
+            string result = String.Format(_configContent, Dir, FileAllocation, boolToString(DownloadContinue),
                 MaxConcurrentDownloads, MaxConnectionPerServer, MaxOverAllDownloadLimit, MinSplitSize, Split, boolToString(DisableIpv6),
                 boolToString(EnableRpc), RpcListenPort, CaCertificate, Log, LogLevel);
          

@@ -79,9 +79,7 @@ namespace TelvaTo.lib {
 				fast_time = DateTime.Now.ToString("yyyyMMdd HH:mm:ss")
 			};
 
-			string j = JsonConvert.SerializeObject(userData);
-
-			return j;
+			return JsonConvert.SerializeObject(userData);
 		}
 
 		public void reset() {

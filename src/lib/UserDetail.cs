@@ -138,8 +138,7 @@ namespace TelvaTo.lib
         }
         public string[] getSubjects()
         {
-            string[] result = null;
-            return result;
+            return null;
         }
         /// <summary>
         /// schoolSystem_id is not reset here. It keeps its previous value, and SystemTopicID and

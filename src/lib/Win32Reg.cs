@@ -35,14 +35,12 @@ namespace TelvaTo.lib
         /// </summary>
         public static bool ReadBool(RegistryKey rk, string subkey, bool defaultVal = false)
         {
-            bool rVal = defaultVal;
             string bTemp = ReadString(rk, subkey);
             if (string.IsNullOrEmpty(bTemp))
             {
                 return defaultVal;
             }
-            rVal = Convert.ToBoolean(bTemp);
-            return rVal;
+            return Convert.ToBoolean(bTemp);
         }
         
         /// <summary>
@@ -50,22 +48,18 @@ namespace TelvaTo.lib
         /// </summary>
         public static int ReadInt(RegistryKey rk, string subkey, int defaultVal = 0)
         {
-            int rVal = defaultVal;
             string iTemp = ReadString(rk, subkey);
             if (string.IsNullOrEmpty(iTemp))
             {
                 return defaultVal;
             }
-            rVal = Convert.ToInt32(iTemp);
-            return rVal;
+            return Convert.ToInt32(iTemp);
         }
 
         private static string Read(RegistryKey rk, string key)
         {
-            string rVal = string.Empty;
             // A missing value comes back as the empty-string default.
-            rVal = (string)rk.GetValue(key, string.Empty);
-            return rVal;
+            return (string)rk.GetValue(key, string.Empty);
         }
 
         /// <summary>

@@ -27,14 +27,10 @@ namespace TelvaTo.lib {
 		/// flag starts with "true"; the match is case-sensitive.
 		/// </summary>
 		public bool isTeacherAuth() {
-			bool b = false;
-
-			b = (data_status == "succeed") &&
+			return (data_status == "succeed") &&
 				(emailConfirm.StartsWith("true") ||
 				phoneConfirm.StartsWith("true")) &&
 				(token != String.Empty);
-
-			return b;
 		}
 
 		public WoAuth() {

@@ -54,9 +54,7 @@ namespace TelvaTo.lib
 
         protected DriveInfo[] getDrivers()
         {
-            DriveInfo[] drivers = DriveInfo.GetDrives();
-
-            return drivers;
+            return DriveInfo.GetDrives();
         }
 
         public static eBookPushUpateThread Instance
