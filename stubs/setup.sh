@@ -13,7 +13,7 @@
 #     unset), STUB_RUN, and PATH with stubs/programs/bin (the xdg-open and taskkill stand-ins) first
 # `bash stubs/setup.sh packages` only installs the missing packages (start.sh, before building).
 # `bash stubs/setup.sh stop` ends the server, Xvfb and trayer that it started; after sourcing,
-# stub_install_book / stub_remove_book add or take away an installed book (job 15).
+# stub_install_book / stub_remove_book add or take away an installed book (book updates).
 
 STUB_REPO="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 STUB_RUN="$STUB_REPO/.run"
@@ -192,7 +192,7 @@ stub_setup() {
     esac
 }
 
-# An installed book for the update jobs (not done by stub_setup): the book folder that
+# An installed book for the book updates (not done by stub_setup): the book folder that
 # eBookUpdateList.json and eBookPushUpdateList.json name, under the root folder that the code
 # scans at each drive root (under Mono the only drive is "/"), with a "ver" record older than the
 # list's date. stub_remove_book takes it away again.

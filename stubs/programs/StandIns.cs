@@ -3,7 +3,7 @@
 //   telledor_installer.exe  the book installer (a download row's "install")
 //   OID\HLOpenID.exe        the sign-in helper (the V2 login page's button)
 // One source, built three times beside edisc2.exe by src/edisc2.csproj (target
-// StandInPrograms, Mono's mcs); each copy knows which one it is by its file name.
+// BuildProgramStandIns, Mono's mcs); each copy knows which one it is by its file name.
 // Each reports its arguments on stderr and appends them to <name>.log beside itself.
 // su.exe then waits until the program that started it has ended and starts the program again
 // (mono <exe>, from its folder, in the same environment): for the settings' restart

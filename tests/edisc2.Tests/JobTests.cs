@@ -1,6 +1,6 @@
-// One test a job of JOBS.md that runs here, each through the program's own start (Program.Main in
-// a child, see Child.cs) against the stub server and a real aria2 that the form starts. Not here:
-// 17 (FB/Google login: Mono's WebBrowser has no engine) and 18 (links: Mono 6.8's
+// One test a job of the program that runs here, each through the program's own start (Program.Main
+// in a child, see Child.cs) against the stub server and a real aria2 that the form starts. Not
+// here: the FB/Google login (Mono's WebBrowser has no engine) and the links (Mono 6.8's
 // Process.Start(url) throws before it reaches xdg-open).
 using System;
 using System.Collections.Generic;
@@ -45,7 +45,7 @@ namespace Edisc2.Tests
         private static appSetting Saved() => JsonConvert.DeserializeObject<appSetting>(File.ReadAllText(
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TelleDor", "edisc2.json")));
         /// <summary>
-        /// A login downloads the program update (job 14) and the next start would hand over to
+        /// A login downloads the program update and the next start would hand over to
         /// su.exe: for the jobs that restart, the downloaded update is taken away again.
         /// </summary>
         private static void DropUpdate()
@@ -56,7 +56,7 @@ namespace Edisc2.Tests
 
         private static string[] TopNodes() => Do(() => C<TreeView>("tvFiles").Nodes.Cast<TreeNode>().Select(n => n.Name).ToArray());
 
-        // 1. Start: the edisc protocol registered, dl.data kept with its download folder reset
+        // Start: the edisc protocol registered, dl.data kept with its download folder reset
         // when that folder is gone (and the list dropped), the login page, the engine connected.
         [Fact]
         public void Start()
@@ -80,7 +80,7 @@ namespace Edisc2.Tests
             Assert.False(File.Exists(Path.Combine(Dir, "hlHis.bin")));
         }
 
-        // 2. E-mail login: profile confirmed, main page with only the teacher's school system, the
+        // E-mail login: profile confirmed, main page with only the teacher's school system, the
         // news, the user's name on the logout button.
         [Fact]
         public void EmailLogin() => Job(LogsIn);
@@ -98,7 +98,7 @@ namespace Edisc2.Tests
             Assert.Contains(Child.LogSince(from, Child.ServerLog).Split('\n'), l => l.Contains("https/TLSv1.2 ") && l.Contains("/news.json"));
         }
 
-        // 2. Wrong password, empty fields, a non-teacher and an unverified account: each its
+        // Wrong password, empty fields, a non-teacher and an unverified account: each its
         // message, and the login page stays; then a password with URL characters logs in.
         [Fact]
         public void LoginRefused() => Job(RefusesLogins);
@@ -123,7 +123,7 @@ namespace Edisc2.Tests
             Assert.Equal("tabPgMobileMaster", Page.Name);
         }
 
-        // 3. Remember password and auto-login: the password kept encrypted, filled in at the next
+        // Remember password and auto-login: the password kept encrypted, filled in at the next
         // start, and the login done at start.
         [Fact]
         public void RememberedLogin() => Job(LogsInRemembering, LogsInAtStart);
@@ -147,7 +147,7 @@ namespace Edisc2.Tests
             Until(() => Page.Name == "tabPgMobileMaster", 20, "the automatic login");
         }
 
-        // 4. Catalogue: the tree by path, search by name, cancel back to the tree.
+        // Catalogue: the tree by path, search by name, cancel back to the tree.
         [Fact]
         public void Catalogue() => Job(BrowsesAndSearches);
 
@@ -163,7 +163,7 @@ namespace Edisc2.Tests
             Assert.Equal(0, Do(() => C<TreeView>("tvFiles").Parent.Controls.GetChildIndex(C<TreeView>("tvFiles"))));
         }
 
-        // 5. Download: a double-clicked file gets a row whose progress shows, aria2 fetches it into
+        // Download: a double-clicked file gets a row whose progress shows, aria2 fetches it into
         // the download folder and the row ends finished; without room, a message and no row.
         [Fact]
         public void Download() => Job(Downloads);
@@ -186,7 +186,7 @@ namespace Edisc2.Tests
             Assert.Equal(3145739, new FileInfo(Downloaded("第1章 整數的運算.pdf")).Length);
         }
 
-        // 6. Rows: pause and resume, the filters, install and open, remove (file and .aria2 gone).
+        // Rows: pause and resume, the filters, install and open, remove (file and .aria2 gone).
         [Fact]
         public void Rows()
         {
@@ -226,7 +226,7 @@ namespace Edisc2.Tests
             Assert.Null(Row("2212"));
         }
 
-        // 6. The list survives a restart (hlHis.bin): finished stays finished, the rest paused.
+        // The list survives a restart (hlHis.bin): finished stays finished, the rest paused.
         [Fact]
         public void ListRestored() => Job(DownloadsAndPauses, RestoresList);
 
@@ -250,7 +250,7 @@ namespace Edisc2.Tests
             Assert.Equal(S3Files.DownloadStatus.Paused, Row("2211").Status);
         }
 
-        // 7. A link from the browser: /dl logs in with the user name and downloads the file.
+        // A link from the browser: /dl logs in with the user name and downloads the file.
         [Fact]
         public void LinkDownload() => Job(new[] { "/dl", "edisc://fileid=2111&token=" + Token + "&username=teacher%40example.com" }, DownloadsLink);
 
@@ -262,7 +262,7 @@ namespace Edisc2.Tests
             Assert.Equal("teacher@example.com", Do(() => C<Button>("btnDLToolsLogout").Text));
         }
 
-        // 8. Sign-in helper: /token with a teacher role logs in; another role is refused; the V2
+        // Sign-in helper: /token with a teacher role logs in; another role is refused; the V2
         // page's button starts OID\HLOpenID.exe.
         [Fact]
         public void TokenLogin()
@@ -292,7 +292,7 @@ namespace Edisc2.Tests
         [StructLayout(LayoutKind.Sequential)]
         private struct CopyData { public IntPtr dwData; public int cbData; public IntPtr lpData; }
 
-        // 9. A second copy forwards: its "show" broadcast (WM_HL_MSG) shows the window, and its
+        // A second copy forwards: its "show" broadcast (WM_HL_MSG) shows the window, and its
         // link (WM_COPYDATA, type 2) logs in with the token and downloads.
         [Fact]
         public void SecondCopy() => Job(TakesForwardedLink);
@@ -319,7 +319,7 @@ namespace Edisc2.Tests
             typeof(frmMain).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Main, m);
         });
 
-        // 10. Settings (tray menu): saved to dl.data; the restart prompt's OK runs su.exe and exits.
+        // Settings (tray menu): saved to dl.data; the restart prompt's OK runs su.exe and exits.
         [Fact]
         public void Settings()
         {
@@ -377,7 +377,7 @@ namespace Edisc2.Tests
             throw new Exception("the restart did not end the program");
         }
 
-        // 11. Run at start-up (tray menu): the start-up shortcut created, then removed.
+        // Run at start-up (tray menu): the start-up shortcut created, then removed.
         [Fact]
         public void RunAtStartup() => Job(TogglesStartupShortcut);
 
@@ -397,7 +397,7 @@ namespace Edisc2.Tests
             Assert.False(File.Exists(link));
         }
 
-        // 12. Logout (the name button): the logout box, then the login page; downloads paused.
+        // Logout (the name button): the logout box, then the login page; downloads paused.
         [Fact]
         public void Logout() => Job(LogsOut);
 
@@ -415,7 +415,7 @@ namespace Edisc2.Tests
             Until(() => Status("2211") == S3Files.DownloadStatus.Paused, 10, "paused");
         }
 
-        // 13. Tray: double-click shows the window, about, exit (engine stopped, list saved).
+        // Tray: double-click shows the window, about, exit (engine stopped, list saved).
         [Fact]
         public void Tray()
         {
@@ -443,7 +443,7 @@ namespace Edisc2.Tests
             throw new Exception("exit did not end the program");
         }
 
-        // 14. Program update: the newer program file downloads as *.su; the next start runs su.exe.
+        // Program update: the newer program file downloads as *.su; the next start runs su.exe.
         // An entry whose version is kept in a setting is compared on its own.
         [Fact]
         public void ProgramUpdate()
@@ -486,7 +486,7 @@ namespace Edisc2.Tests
             Assert.False(Saved().RunUpdate);
         }
 
-        // 15. Book updates: an installed book older than the lists is offered (update list and push
+        // Book updates: an installed book older than the lists is offered (update list and push
         // list) and the offered files download; a book folder that cannot be written stops nothing.
         [Fact]
         public void BookUpdates()
@@ -523,7 +523,7 @@ namespace Edisc2.Tests
             Assert.Equal("5b0f8e2c-7a41-4d3e-9c16-2f8a0b7d4e93", Saved().PushUpdate.PushInfo.Single().Installed);
         }
 
-        // 16. Usage records: the launch page view (GA) and the login message (Firebase queue).
+        // Usage records: the launch page view (GA) and the login message (Firebase queue).
         [Fact]
         public void UsageRecords()
         {
@@ -542,7 +542,7 @@ namespace Edisc2.Tests
             Until(() => Child.LogSince(from).Contains("\"kind\": \"firebase\""), 40, "the Firebase message");
         }
 
-        // 19. Shutdown when downloads finish (tray menu), and the test page's engine query.
+        // Shutdown when downloads finish (tray menu), and the test page's engine query.
         [Fact]
         public void ShutdownAndQuery()
         {
